@@ -1,4 +1,5 @@
 using System;
+using GameAds;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -38,8 +39,7 @@ public class PopUpManager : MonoBehaviour
                     desM.text = "You just unlock a new Level";
                     desT.text = "CONGRATULATIONS!";
                     desB.text = "Would you like to share about this with friends";
-                    // OnShare has an empty body, so for both unlock messages the yes button does
-                    // nothing visible and does not close the panel.
+                    // For both unlock messages the yes button shares the news on the game's page.
                     this.yesBtn.onClick.AddListener(delegate ()
                     {
                         this.OnShare();
@@ -221,6 +221,8 @@ public class PopUpManager : MonoBehaviour
 
     private void OnShare()
     {
+        Application.OpenURL(JAllIDS.facebookPage);
+        this.OnClosePopUP();
     }
 
     private void OnStore()

@@ -1,0 +1,39 @@
+// Stands in for the Unity engine's WWW and WWWForm: posts the form for real with .NET's HttpClient,
+// so the HTTP_PROXY setting applies, without holding up the frame loop.
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWWForm
+    {
+        internal List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+
+        public void AddField(string fieldName, string value) => this.fields.Add(new KeyValuePair<string, string>(fieldName, value));
+    }
+
+    public class WWW
+    {
+        private readonly Task<string> answer;
+
+        public WWW(string url, WWWForm form)
+        {
+            this.answer = Post(url, form);
+        }
+
+        private static async Task<string> Post(string url, WWWForm form)
+        {
+            using HttpClient client = new HttpClient();
+            HttpResponseMessage response = await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
+            response.EnsureSuccessStatusCode();
+            return await response.Content.ReadAsStringAsync();
+        }
+
+        public bool isDone => this.answer.IsCompleted;
+
+        public string data => this.answer.IsCompletedSuccessfully ? this.answer.Result : "";
+
+        public string error => this.answer.IsFaulted ? this.answer.Exception.InnerException.Message : null;
+    }
+}
