@@ -2,6 +2,7 @@
 // the Unity scene would, feeds the player's input lines and runs the frames.
 using System;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -99,7 +100,7 @@ public class Scene
         return typeof(T) == typeof(Transform) ? go.transform as T : go.AddComponent<T>();
     }
 
-    /// <summary>One frame, with the physics engine's report of the face child on the board.</summary>
+    /// <summary>One frame, about a millisecond long, with the physics engine's report of the face child on the board.</summary>
     public void Frame()
     {
         Vector3 e = this.dice.transform.eulerAngles;
@@ -111,6 +112,7 @@ public class Scene
         this.down = now;
         now.gameObject.SendMessage("OnTriggerStay", this.board);
         Engine.Frame();
+        Thread.Sleep(1);
     }
 
     private static Vector3 Turned(Vector3 v, Vector3 e)
