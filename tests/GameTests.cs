@@ -95,8 +95,7 @@ public class GameTests
         Scene scene = Start();
         scene.Swipe(100, 100, 100, 100);
         scene.Swipe(100, 100, 100, 400);
-        Assert.True(scene.dice.CanClickable);
-        Assert.Equal(UnityEngine.Vector3.zero, scene.dice.GetComponent<Rigidbody>().velocity);
+        Assert.Equal(new[] { 0, 0, 0, 0 }, scene.manager.steps);
     }
 
     [Fact]
@@ -126,7 +125,7 @@ public class GameTests
 
         ((GameManagerOffline)scene.manager).ApplyMoveToPlayer(2);
         float thrown = Time.time;
-        while (scene.dice.CanClickable) scene.Frame();
+        while (scene.dice.CanClickable && Time.time < thrown + 1f) scene.Frame();
         Assert.InRange(Time.time - thrown, 0.54f, 0.6f);
 
         scene.Run();
@@ -210,8 +209,11 @@ public class GameTests
         Assert.Equal(0f, scene.popUp.transform.localScale.x);
     }
 
-    private static string Receive(TcpListener server)
+    /// <summary>Runs frames until a post comes, answers it and hands back its request line and body.</summary>
+    private static string Receive(TcpListener server, Scene scene)
     {
+        for (int i = 0; i < 2000 && !server.Pending(); i++) scene.Frame();
+        Assert.True(server.Pending());
         using TcpClient client = server.AcceptTcpClient();
         StreamReader reader = new StreamReader(client.GetStream());
         string request = reader.ReadLine(), line;
@@ -234,14 +236,12 @@ public class GameTests
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
         PlayerPrefs.SetString("Email", "player@example.com");
         Scene scene = new Scene(true);
-        scene.Frame();
-        string[] post = Receive(server).Split('\n');
+        string[] post = Receive(server, scene).Split('\n');
         Assert.StartsWith("POST http://www.boardgames.example/mobilegames/ludolive/dicecallbackUpdatelink.php ", post[0]);
         var fields = HttpUtility.ParseQueryString(post[1]);
         Assert.Equal("player@example.com", fields["myPost"]);
         Assert.Equal("|PositionX|-3|PositionY|0|PositionZ|-3|RotationX|0|RotationY|0|RotationZ|0", fields["callbackPost"]);
-        for (int i = 0; i < 2000 && !server.Pending(); i++) scene.Frame();
-        Assert.Contains("myPost=player%40example.com", Receive(server));
+        Assert.Contains("myPost=player%40example.com", Receive(server, scene));
         server.Stop();
     }
 
