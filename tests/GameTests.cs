@@ -39,6 +39,15 @@ public class GameTests
         scene.Frame();
     }
 
+    private static Scene YesOn(PopUpManager.TypeOfMessage message)
+    {
+        Scene scene = Start();
+        scene.popUp.SetMessage(PopUpManager.TypeOfButton.yesNo, message);
+        scene.Run();
+        scene.Click("Yes");
+        return scene;
+    }
+
     private static string Icon(Scene scene) => scene.sound.GetComponent<Image>().sprite.name;
 
     [Fact]
@@ -190,10 +199,7 @@ public class GameTests
     [Fact]
     public void YesOnInsufficientGemsOpensTheStore()
     {
-        Scene scene = Start();
-        scene.popUp.SetMessage(PopUpManager.TypeOfButton.yesNo, PopUpManager.TypeOfMessage.insufficentGems);
-        scene.Run();
-        scene.Click("Yes");
+        Scene scene = YesOn(PopUpManager.TypeOfMessage.insufficentGems);
         Assert.True(scene.menu.storePanel.activeSelf);
         Assert.Equal(0f, scene.popUp.transform.localScale.x);
     }
@@ -201,10 +207,7 @@ public class GameTests
     [Fact]
     public void YesOnAnUnlockOpensTheFacebookPageAndClosesThePanel()
     {
-        Scene scene = Start();
-        scene.popUp.SetMessage(PopUpManager.TypeOfButton.yesNo, PopUpManager.TypeOfMessage.playerIsUnlock_Succ);
-        scene.Run();
-        scene.Click("Yes");
+        Scene scene = YesOn(PopUpManager.TypeOfMessage.playerIsUnlock_Succ);
         Assert.Contains("OpenURL " + JAllIDS.facebookPage, this.output.ToString());
         Assert.Equal(0f, scene.popUp.transform.localScale.x);
     }

@@ -16,17 +16,8 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o != null && !o.destroyed;
 
-        public static Object Instantiate(Object original)
-        {
-            Object copy = (Object)original.MemberwiseClone();
-            copy.name = original.name + "(Clone)";
-            if (copy is GameObject go)
-            {
-                go.components = new List<Component>();
-                GameObject.all.Add(go);
-            }
-            return copy;
-        }
+        /// <summary>A copy of a prefab in the scene; the prefabs here are blank.</summary>
+        public static Object Instantiate(Object original) => new GameObject(original.name + "(Clone)");
     }
 
     public class GameObject : Object
@@ -37,7 +28,7 @@ namespace UnityEngine
         public string tag = "Untagged";
         public bool activeSelf = true;
         public Transform transform;
-        internal List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new List<Component>();
 
         public GameObject(string name) : this(name, true) { }
 
