@@ -43,7 +43,7 @@ public class Scene
             return face;
         }).ToArray();
         this.board = Make<Collider>("Board");
-        Transform[] places = colours.Select((c, i) => Make<Transform>("Place" + c)).ToArray();
+        Transform[] places = colours.Select(c => Make<Transform>("Place" + c)).ToArray();
         for (int i = 0; i < 4; i++) places[i].position = new Vector3(i == 1 || i == 2 ? 3 : -3, 0, i < 2 ? -3 : 3);
         die.transform.position = places[0].position;
         if (online)
