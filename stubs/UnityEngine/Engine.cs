@@ -126,7 +126,7 @@ namespace UnityEngine
     /// <summary>The frame loop, driven by the host.</summary>
     public static class Engine
     {
-        public static float frameTime = 1f / 60f;
+        private const float frameTime = 1f / 60f;
         private static List<(float at, Action act)> later = new List<(float, Action)>();
 
         internal static void Later(float delay, Action act) => later.Add((Time.time + delay, act));
