@@ -193,6 +193,7 @@ public class DiceHandler : MonoBehaviour
         yield return www2;
         string data = www2.data;
         string error = www2.error;
+        www2.Dispose();
         if (!string.IsNullOrEmpty(error))
         {
             Debug.Log("ConnectionLost");

@@ -1,5 +1,6 @@
 // Stands in for the Unity engine's WWW and WWWForm: posts the form for real with .NET's HttpClient,
 // so the HTTP_PROXY setting applies, without holding up the frame loop.
+using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -13,7 +14,7 @@ namespace UnityEngine
         public void AddField(string fieldName, string value) => this.fields.Add(new KeyValuePair<string, string>(fieldName, value));
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         private readonly Task<string> answer;
 
@@ -35,5 +36,10 @@ namespace UnityEngine
         public string data => this.answer.IsCompletedSuccessfully ? this.answer.Result : "";
 
         public string error => this.answer.IsFaulted ? this.answer.Exception.InnerException.Message : null;
+
+        // The request's client is released when the request ends; nothing else is held.
+        public void Dispose()
+        {
+        }
     }
 }
