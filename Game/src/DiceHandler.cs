@@ -75,7 +75,7 @@ public class DiceHandler : MonoBehaviour
         {
             // Each axis is an integer in [-200, 199], since the int overload of Range excludes its
             // upper bound.
-            this.OnClick(new Vector2((float)UnityEngine.Random.Range(-200, 200), (float)UnityEngine.Random.Range(-200, 200)));
+            this.OnClick(new Vector2(UnityEngine.Random.Range(-200, 200), UnityEngine.Random.Range(-200, 200)));
         }
     }
 
@@ -98,11 +98,11 @@ public class DiceHandler : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
-            this.firstPressPos = new Vector2((float)Input.mousePosition.x, (float)Input.mousePosition.y);
+            this.firstPressPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         }
         if (Input.GetMouseButtonUp(0))
         {
-            this.secondPressPos = new Vector2((float)Input.mousePosition.x, (float)Input.mousePosition.y);
+            this.secondPressPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
             // Only the direction is used. It is normalized, so a swipe's length does not change
             // its strength.
             this.currentSwipe = new Vector2(this.secondPressPos.x - this.firstPressPos.x, this.secondPressPos.y - this.firstPressPos.y);
