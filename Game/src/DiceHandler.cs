@@ -189,11 +189,10 @@ public class DiceHandler : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("myPost", GameManagerOnline.instance.GetEmail());
         form.AddField("callbackPost", st);
-        WWW www2 = new WWW(this._piececallbackUpdateLink, form);
-        yield return www2;
-        string data = www2.data;
-        string error = www2.error;
-        www2.Dispose();
+        WWW www = new WWW(this._piececallbackUpdateLink, form);
+        yield return www;
+        string error = www.error;
+        www.Dispose();
         if (!string.IsNullOrEmpty(error))
         {
             Debug.Log("ConnectionLost");

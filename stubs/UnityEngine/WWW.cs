@@ -33,8 +33,6 @@ namespace UnityEngine
 
         public bool isDone => this.answer.IsCompleted;
 
-        public string data => this.answer.IsCompletedSuccessfully ? this.answer.Result : "";
-
         public string error => this.answer.IsFaulted ? this.answer.Exception.InnerException.Message : null;
 
         // The request's client is released when the request ends; nothing else is held.
