@@ -14,8 +14,7 @@ public class SoundOnOff : MonoBehaviour
     private void FirstTimeSoundOn()
     {
         // GetInt returns 0 for a missing key, so this branch runs only once per install.
-        int num = PlayerPrefs.GetInt("OneTimeSoundCheck");
-        if (num == 0)
+        if (PlayerPrefs.GetInt("OneTimeSoundCheck") == 0)
         {
             Debug.Log("SoundOn");
             PlayerPrefs.SetString("Sound", "On");
