@@ -16,19 +16,18 @@ namespace UnityEngine
 
     public class WWW : IDisposable
     {
-        private readonly Task<string> answer;
+        private readonly Task answer;
 
         public WWW(string url, WWWForm form)
         {
             this.answer = Post(url, form);
         }
 
-        private static async Task<string> Post(string url, WWWForm form)
+        private static async Task Post(string url, WWWForm form)
         {
             using HttpClient client = new HttpClient();
             HttpResponseMessage response = await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
             response.EnsureSuccessStatusCode();
-            return await response.Content.ReadAsStringAsync();
         }
 
         public bool isDone => this.answer.IsCompleted;
